@@ -25,6 +25,7 @@ public class UIGameInMsg : MonoBehaviour
 		 Messenger<float>.AddListener ("showEnemyBlood", new Callback<float> (ShowEnemyBlood));
 		 Messenger<string>.AddListener ("showKillEnemyMsg", new Callback<string> (showKillEnemyMsg));
 		 Messenger<string>.AddListener("showWave",new Callback<string> (ShowWaveTips));
+		 Messenger<string>.AddListener ("showMsg", new Callback<string> (showKillEnemyMsg));
 		 startMsgPos = EMsgText.transform.position;
 		 startWavePos = WaveText.transform.position;
 	 }
