@@ -16,6 +16,7 @@ public static class Scene
 		var g = new GameObject (name);
 		g.SetActive (active);
 		g.transform.parent = parent?.transform;
+		g.transform.localPosition = new Vector3 ();
 		return g;
 	}
 
