@@ -11,6 +11,7 @@ public static class Program
 {
 	public const float FrameTime = 0.05f;
 	static Dictionary<GameObject, string> shown = new Dictionary<GameObject, string> ();
+	static int soundsShown;
 
 	public static void Main ()
 	{
@@ -162,9 +163,9 @@ public static class Program
 			Console.WriteLine ("- " + gone.Value);
 		foreach (var e in now.Where (e => !shown.ContainsKey (e.Key) || shown [e.Key] != e.Value))
 			Console.WriteLine ((shown.ContainsKey (e.Key) ? "~ " : "+ ") + e.Value);
-		foreach (var sound in AudioSource.Played)
+		foreach (var sound in AudioSource.Played.Skip (soundsShown))
 			Console.WriteLine ("sound: " + sound);
-		AudioSource.Played.Clear ();
+		soundsShown = AudioSource.Played.Count;
 		shown = now;
 	}
 
