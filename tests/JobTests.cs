@@ -161,7 +161,10 @@ public class JobTests
 		Assert.True (hud.CameraFovSlider.gameObject.activeSelf);
 		Assert.False (hud.SwitchBtn.activeSelf);
 		Assert.True (GameObject.Find ("_Player").GetComponent<Player> ().IsSquat);
-		Game.Do ("wait 2");
+		Game.Do ("game JumpBtn", "wait 0.3");
+		Assert.True (GameObject.Find ("_Player").transform.position.y > 0.5f);
+		Game.Do ("wait 1.7");
+		Assert.Equal (0f, GameObject.Find ("_Player").transform.position.y);
 		Assert.Equal ("00:04", hud.TimeText.text);
 	}
 
@@ -220,6 +223,7 @@ public class JobTests
 		Data.KillCount = 10;
 		Game.Do ("send showGameOver true", "wait 0.5");
 		Assert.True (over.winTexture.activeInHierarchy);
+		Assert.Contains ("win", AudioSource.Played);
 		Assert.Equal ("0", over.KillCount.text);
 		Game.Do ("wait 1");
 		Assert.Equal ("10", over.KillCount.text);

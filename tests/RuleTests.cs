@@ -86,6 +86,10 @@ public class RuleTests
 		Game.Do ("game MedicalBtn");
 		Assert.Equal (4, Data.YaoXiangShu);
 		Data.BaoCunYaoXiang (0);
+		Game.Do ("wait 0.05");
+		Assert.Equal (Color.red, UIGameIn.instance.MedicalSprite.color);
+		Game.Do ("wait 0.55");
+		Assert.Equal (Color.white, UIGameIn.instance.MedicalSprite.color);
 		Game.Do ("game MedicalBtn");
 		Assert.Equal (5, Data.YaoXiangShu);
 		Assert.Equal (1500, Data.JinBiShu);
