@@ -149,7 +149,6 @@ namespace UnityEngine
 
 	public struct Vector2
 	{
-		public float x, y;
 	}
 
 	public struct Vector3
@@ -164,8 +163,7 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-		public static Quaternion identity => new Quaternion { w = 1 };
+		public static Quaternion identity => new Quaternion ();
 	}
 
 	public struct Color
