@@ -259,9 +259,8 @@ namespace UnityEngine
 	{
 		public static List<string> Played = new List<string> ();
 		public AudioClip clip;
-		public bool isPlaying;
-		public void Play () { isPlaying = true; Played.Add (clip.name); }
-		public void Pause () { isPlaying = false; Played.Add ("pause " + clip.name); }
+		public void Play () => Played.Add (clip.name);
+		public void Pause () => Played.Add ("pause " + clip.name);
 		public void PlayOneShot (AudioClip c) => Played.Add (c.name);
 	}
 
