@@ -37,8 +37,8 @@ public class UIGameIn : MonoBehaviour
 
   /// <summary>
   /// One-shot latch for the timeout game-over. It is cleared after "showGameOver" is broadcast so
-  /// that Update does not broadcast it again on every later frame. Nothing shown here sets it back
-  /// to true.
+  /// that Update does not broadcast it again on every later frame, and by UIGameOver once a round
+  /// ends. Player sets it back to true when a round starts.
   /// </summary>
   public bool i = true;
 

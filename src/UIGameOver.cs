@@ -94,12 +94,13 @@ public class UIGameOver : MonoBehaviour
 			}
 			else
 			{
-				NextBtnObj.SetActive(true);
+				// The final level has no next one to offer or unlock.
+				NextBtnObj.SetActive(UIMenuBase.CurrentSelectLevel < UIMenuBase._instance.gameLevelDates.Length);
 				int iCurrentLevel = PlayerPrefs.GetInt ("CurrentLevel",1);
 				
 				// Unlocks just one level past the saved value, and only when the level played is
 				// at or beyond it; replaying an earlier level unlocks nothing.
-				if (UIMenuBase.CurrentSelectLevel >= iCurrentLevel)
+				if (UIMenuBase.CurrentSelectLevel >= iCurrentLevel && iCurrentLevel < UIMenuBase._instance.gameLevelDates.Length)
 				{
 					PlayerPrefs.SetInt("CurrentLevel",iCurrentLevel + 1);
 				}
@@ -145,6 +146,8 @@ public class UIGameOver : MonoBehaviour
 		 RiseSdk.Instance.ShowBanner(4);
 		 UIGameIn.instance.HeadShot.SetActive (false);
 		isGameWin = bw;
+		// The round is over, so its time limit can no longer end it.
+		UIGameIn.instance.i = false;
 		UIGameIn.instance.MiniMap.SetActive(false);
 		 Invoke ("ShowGameOverDelay", 0.5f);
 	 }

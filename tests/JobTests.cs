@@ -228,9 +228,19 @@ public class JobTests
 		Game.Do ("wait 1");
 		Assert.Equal ("10", over.KillCount.text);
 		Assert.Equal (3, PlayerPrefs.GetInt ("CurrentLevel"));
+		// The time limit no longer ends a round that is over.
+		Game.Do ("wait 180");
+		Assert.True (over.winTexture.activeInHierarchy);
 		Game.Do ("over NextBtn");
 		Assert.Equal ("3", UIGameIn.instance.levelNum.text);
 		Assert.Equal ("Map3(Clone)", Assert.Single (GameObject.FindGameObjectsWithTag ("MAP")).name);
+		// The final level offers and unlocks no next one.
+		Game.Do ("game PauseBtn", "pause Menu");
+		Game.PlayLevel (50);
+		Game.Do ("send showGameOver true", "wait 0.5");
+		Assert.True (over.winTexture.activeInHierarchy);
+		Assert.False (over.NextBtnObj.activeSelf);
+		Assert.Equal (50, PlayerPrefs.GetInt ("CurrentLevel"));
 	}
 
 	[Fact]
