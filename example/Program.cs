@@ -79,8 +79,10 @@ public static class Program
 			}
 			break;
 		case "intelligent":
-			if (Clickable (UIMenuBase._instance.MenuBaseUI, "IntelligentSlider"))
+			if (Clickable (UIMenuBase._instance.MenuBaseUI, "IntelligentSlider")) {
+				UIMenuBase._instance.IntelligentSlider.sliderValue = Number (arg);
 				UIMenuBase._instance.OnIntelligent ();
+			}
 			break;
 		case "esc": Engine.PressKey (KeyCode.Escape); break;
 		case "drag":

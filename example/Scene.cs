@@ -66,7 +66,6 @@ public static class Scene
 			return g.AddComponent<T> ();
 		}
 
-		// UIMenuBase before Data: Data's Awake may read UIMenuBase._instance.
 		var menu = Script<UIMenuBase> ();
 		Script<Data> ();
 		var mainMenu = Script<UIMainMenu> ();
@@ -125,7 +124,6 @@ public static class Scene
 			menu.MapPrefabs [i].tag = "MAP";
 		}
 		menu.gameLevelDates = Levels ();
-		menu.challangeModel = new ChallageModel ();
 
 		mainMenu.MainMenuUI = Obj ("MainMenuUI", mainMenu.gameObject);
 		Buttons (mainMenu.MainMenuUI, "PlayBtn", "ShopBtn", "SettingBtn", "ExitBtn");

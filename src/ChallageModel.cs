@@ -1,10 +1,9 @@
 using System;
 
 /// <summary>
-/// Settings of the challenge mode; the enemies' intelligence starts as Data.DiRenZhiLi does.
+/// Settings of the challenge mode, a field of UIMenuBase; the scripts read none of them.
 /// </summary>
 [Serializable]
 public class ChallageModel
 {
-	public float DefaultEnemyIntelligence = 1f;
 }

@@ -309,9 +309,7 @@ public class Data : MonoBehaviour
         }
         else
         {
-            // When the key exists, the stored value is not read back; intelligence comes from
-            // UIMenuBase._instance, so that instance must already exist before this Awake runs.
-            DiRenZhiLi = UIMenuBase._instance.challangeModel.DefaultEnemyIntelligence;
+            DiRenZhiLi = PlayerPrefs.GetFloat("terroristsIntelligent");
         }
 
         // 7.当前机枪

@@ -407,8 +407,8 @@ public class UIMenuBase : MonoBehaviour
 	
 	public void  OnIntelligent ()
 	{
-		// Always resets to the model's default intelligence, whatever the slider shows.
-		Data.DiRenZhiLi = challangeModel.DefaultEnemyIntelligence;
+		// The inverse of the slider set in ShowMenuBase, e.g. 0.5 gives intelligence 51.
+		Data.DiRenZhiLi = 1 + (int)(IntelligentSlider.sliderValue * 100);
 		IntelligentText.text = "Terrorist Intelligent:          [00ff00]" + Data.DiRenZhiLi + "[-]" ;
 	}
 }

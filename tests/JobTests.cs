@@ -16,8 +16,10 @@ public class JobTests
 		Data.BaoCunYaoXiang (2);
 		Data.BaoCunFangYuLi (10000);
 		Data.BaoCunZiDanJia (9, 7);
+		Data.BaoCunDiRenZhiLi (41);
 		Data.ShiYongQiang = 9;
 		Game.Start (prefs);
+		Assert.Equal (41f, Data.DiRenZhiLi);
 		Assert.Equal (1234, Data.JinBiShu);
 		Assert.Equal (2, Data.YaoXiangShu);
 		Assert.Equal (0.5f, Data.FangYuLv, 3);
@@ -102,12 +104,12 @@ public class JobTests
 		Assert.Equal ("off", UIMenuBase._instance.SoundToggle.spriteName);
 		Assert.False (Data.ShenyinKai);
 		Assert.Equal (0.53f, Data.LingMinDu, 3);
-		Data.DiRenZhiLi = 40;
-		Game.Do ("esc", "map LevelModeBtn", "intelligent", "store TAdd");
-		Assert.Equal (1f, Data.DiRenZhiLi);
+		Game.Do ("esc", "map LevelModeBtn", "intelligent 0.4", "store TAdd");
+		Assert.Equal (41f, Data.DiRenZhiLi);
 		Assert.Equal (3, PlayerPrefs.GetInt ("GCountCustomMode"));
 		Game.Do ("store PlayBtn", "wait 0.6");
 		Assert.Equal (0.53f, PlayerPrefs.GetFloat ("sensitivityValue"), 3);
+		Assert.Equal (41f, PlayerPrefs.GetFloat ("terroristsIntelligent"));
 	}
 
 	[Fact]
