@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// In-match HUD controller. Registers itself as the static instance in Start, listens for
@@ -31,7 +32,7 @@ public class UIGameIn : MonoBehaviour
 
   private float startCameraFovV;
   private Player player;
-  private float timeTemp = 0;
+  private Dictionary<UISprite, float> blinkTimes = new Dictionary<UISprite, float>();
   private float switchWeaponTime = 0;
   private float playGameTime = 0;
 
@@ -363,16 +364,18 @@ public class UIGameIn : MonoBehaviour
 
   /// <summary>
   /// Toggles the sprite between white and red every 0.5 s while count is zero or less. A sprite
-  /// whose colour is neither white nor red first becomes red. timeTemp is shared by every caller,
-  /// so two sprites blinking in the same frame share one clock.
+  /// whose colour is neither white nor red first becomes red. Each sprite keeps its own clock, so
+  /// two sprites can blink together.
   /// </summary>
   public void SpriteColorBlink(UISprite ss, int count)
   {
     if (count <= 0)
     {
+      float timeTemp;
+      blinkTimes.TryGetValue(ss, out timeTemp);
       if (Time.time - timeTemp > 0.5f)
       {
-        timeTemp = Time.time;
+        blinkTimes[ss] = Time.time;
         if (ss.color == Color.white)
         {
           ss.color = Color.red;
@@ -740,7 +743,7 @@ public class UIGameIn : MonoBehaviour
 
   /// <summary>
   /// Fills the briefing from the selected level. CurrentSelectLevel is 1-based. Any gun combination
-  /// not matched above is shown as the sniper text.
+  /// not matched above names each allowed gun.
   /// </summary>
   public void InitGameBegin()
   {
@@ -763,7 +766,7 @@ public class UIGameIn : MonoBehaviour
     }
     else
     {
-      UseGuns.text = "sniper fifle";
+      UseGuns.text = ((levelData.guns[0] == 1 ? "pistol " : "") + (levelData.guns[1] == 1 ? "Submachine gun " : "") + (levelData.guns[2] == 1 ? "sniper fifle" : "")).Trim();
     }
   }
 
@@ -907,9 +910,9 @@ public class UIGameIn : MonoBehaviour
       {
         CountDown = (int)UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times;
         int CountDownTime = CountDown - time;
-        if (CountDownTime <= 10 && CountDownTime == i && CountDownTime >= 0)
+        if (CountDownTime <= 10 && CountDownTime <= i && CountDownTime >= 0)
         {
-          i--;
+          i = CountDownTime - 1;
           AudioManager.instance.TimeDownAudio();
         }
         // After the limit passes, the value goes negative and displays with minus signs until the

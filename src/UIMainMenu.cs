@@ -34,6 +34,7 @@ public class UIMainMenu : MonoBehaviour
 			case Data.GState.GAME_SHOP:
 			case Data.GState.GAME_STORE:
 			case Data.GState.GAME_MAP:
+			case Data.GState.GAME_SELECTMAP:
 				Messenger<string>.Broadcast ("ResponseStoreBtn", "BackBtn");
 				break;
 
