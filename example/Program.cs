@@ -66,24 +66,9 @@ public static class Program
 			if (Clickable (UIMenuBase._instance.SettingUI, "SoundToggle"))
 				UIMenuBase._instance.SoundToggleClick ();
 			break;
-		case "sensitivity":
-			if (Clickable (UIMenuBase._instance.SettingUI, "SensitivitySlider")) {
-				UIMenuBase._instance.SensitivitySlider.sliderValue = Number (arg);
-				UIMenuBase._instance.OnSensitivity ();
-			}
-			break;
-		case "fov":
-			if (Clickable (UIGameIn.instance.GameInUI, "CameraFovSlider")) {
-				UIGameIn.instance.CameraFovSlider.sliderValue = Number (arg);
-				UIGameIn.instance.DoCameraFovS ();
-			}
-			break;
-		case "intelligent":
-			if (Clickable (UIMenuBase._instance.MenuBaseUI, "IntelligentSlider")) {
-				UIMenuBase._instance.IntelligentSlider.sliderValue = Number (arg);
-				UIMenuBase._instance.OnIntelligent ();
-			}
-			break;
+		case "sensitivity": Slide (UIMenuBase._instance.SettingUI, UIMenuBase._instance.SensitivitySlider, arg, UIMenuBase._instance.OnSensitivity); break;
+		case "fov": Slide (UIGameIn.instance.GameInUI, UIGameIn.instance.CameraFovSlider, arg, UIGameIn.instance.DoCameraFovS); break;
+		case "intelligent": Slide (UIMenuBase._instance.MenuBaseUI, UIMenuBase._instance.IntelligentSlider, arg, UIMenuBase._instance.OnIntelligent); break;
 		case "esc": Engine.PressKey (KeyCode.Escape); break;
 		case "drag":
 			var d = arg.Split (' ');
@@ -121,6 +106,15 @@ public static class Program
 		if (!ok)
 			Console.WriteLine (name + " takes no click now");
 		return ok;
+	}
+
+	// Moves a slider of the panel to the value given, then calls what the slider notifies.
+	static void Slide (GameObject panel, UISlider slider, string arg, Action moved)
+	{
+		if (Clickable (panel, slider.gameObject.name)) {
+			slider.sliderValue = Number (arg);
+			moved ();
+		}
 	}
 
 	static void Send (string arg)
