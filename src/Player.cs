@@ -41,7 +41,7 @@ public class Player : MonoBehaviour
 		} else {
 			UIGameIn.instance.InitRank ();
 		}
-		UIGameIn.instance.i = true;
+		UIGameIn.instance.timeOutArmed = true;
 		Messenger<bool>.Broadcast ("ShowPlay", true);
 		Messenger.Broadcast ("updatePlayData");
 	}

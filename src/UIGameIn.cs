@@ -41,7 +41,7 @@ public class UIGameIn : MonoBehaviour
   /// that Update does not broadcast it again on every later frame, and by UIGameOver once a round
   /// ends. Player sets it back to true when a round starts.
   /// </summary>
-  public bool i = true;
+  public bool timeOutArmed = true;
 
   public int TimeCount = 0;
   private GameLevelData levelData;
@@ -285,8 +285,8 @@ public class UIGameIn : MonoBehaviour
       }
     }
     // The campaign ends on its level time limit. Any other mode, or a campaign that already shows
-    // game over, compares elapsed seconds with RenWuXianShi instead. The latch i stops a repeated
-    // broadcast.
+    // game over, compares elapsed seconds with RenWuXianShi instead. The latch timeOutArmed stops a
+    // repeated broadcast.
     if (Data.MoShi == Data.Mode.Campaign && !UIGameOver._instance.GameOverUI.activeSelf)
     {
       if (TimeCount > 0)
@@ -296,10 +296,10 @@ public class UIGameIn : MonoBehaviour
     }
     else
     {
-      if (TimeCount > Data.RenWuXianShi && !UIMenuBase._instance.SelectLevelUI.activeSelf && i)
+      if (TimeCount > Data.RenWuXianShi && !UIMenuBase._instance.SelectLevelUI.activeSelf && timeOutArmed)
       {
         Messenger<bool>.Broadcast("showGameOver", false);
-        i = false;
+        timeOutArmed = false;
       }
     }
     // Everything below runs only during active play: the scope controls and the low-stock
@@ -896,12 +896,12 @@ public class UIGameIn : MonoBehaviour
   /// <summary>
   /// Runs every frame until stopped. TimeCount is elapsed whole seconds. In a timed campaign, the
   /// display counts down from Times, and a tick sound plays once per second for the last 10
-  /// seconds, with i tracking the next second that should tick.
+  /// seconds, with nextTick tracking the next second that should tick.
   /// </summary>
   IEnumerator ShowGameTime()
   {
     int time = 0;
-    float i = 10;
+    float nextTick = 10;
     while (true)
     {
       time = (int)(Time.time - playGameTime);
@@ -910,9 +910,9 @@ public class UIGameIn : MonoBehaviour
       {
         CountDown = (int)UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times;
         int CountDownTime = CountDown - time;
-        if (CountDownTime <= 10 && CountDownTime <= i && CountDownTime >= 0)
+        if (CountDownTime <= 10 && CountDownTime <= nextTick && CountDownTime >= 0)
         {
-          i = CountDownTime - 1;
+          nextTick = CountDownTime - 1;
           AudioManager.instance.TimeDownAudio();
         }
         // After the limit passes, the value goes negative and displays with minus signs until the
@@ -934,11 +934,11 @@ public class UIGameIn : MonoBehaviour
   {
     if (UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times != 0)
     {
-      if (UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times <= TimeCount && i == true)
+      if (UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times <= TimeCount && timeOutArmed == true)
       {
 
         Messenger<bool>.Broadcast("showGameOver", false);
-        i = false;
+        timeOutArmed = false;
       }
     }
   }

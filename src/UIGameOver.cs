@@ -147,7 +147,7 @@ public class UIGameOver : MonoBehaviour
 		 UIGameIn.instance.HeadShot.SetActive (false);
 		isGameWin = bw;
 		// The round is over, so its time limit can no longer end it.
-		UIGameIn.instance.i = false;
+		UIGameIn.instance.timeOutArmed = false;
 		UIGameIn.instance.MiniMap.SetActive(false);
 		 Invoke ("ShowGameOverDelay", 0.5f);
 	 }
