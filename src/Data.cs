@@ -333,8 +333,8 @@ public class Data : MonoBehaviour
         {
             DangQianJuJiQiang = PlayerPrefs.GetInt("curSelectedAWP");
         }
-        // The pistol (index 12) is always the gun in use after start, whatever was saved.
-        ShiYongQiang = 12;
+        // The pistol is always the gun in use after start, whatever was saved.
+        ShiYongQiang = (int)GunType.Pistol;
 
         // 10.灵敏度
         if (!PlayerPrefs.HasKey("sensitivityValue"))

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player on "_Player". The HUD sets the isPressed flags and each frame takes them: reload,
-/// scope (guns 9 and 10 only) and jump. It starts each round on "startGame", changes gun on
+/// scope (the sniper rifles only) and jump. It starts each round on "startGame", changes gun on
 /// "switchWeapon", and offers the revive panel once when life reaches 0.
 /// </summary>
 public class Player : MonoBehaviour
@@ -79,7 +79,7 @@ public class Player : MonoBehaviour
 		}
 		if (isPressedSight) {
 			isPressedSight = false;
-			if (gun == 9 || gun == 10) {
+			if (gun == (int)Data.GunType.SnipeRifle1 || gun == (int)Data.GunType.SnipeRifle2) {
 				isSight = !isSight;
 			}
 			Messenger.Broadcast ("updatePlayData");

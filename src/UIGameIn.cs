@@ -351,8 +351,8 @@ public class UIGameIn : MonoBehaviour
     //血包高亮显示
     SpriteColorBlink(MedicalSprite, Data.YaoXiangShu);
 
-    // Gun 11 is the grenade, so its stock blinks on the grenade icon instead of the clip icon.
-    if (Data.ShiYongQiang == 11)
+    // The grenade's stock blinks on the grenade icon instead of the clip icon.
+    if (Data.ShiYongQiang == (int)Data.GunType.Grenade)
     {
       SpriteColorBlink(GrenadeSprite, Data.DanHeShangXian[Data.ShiYongQiang]);
     }
@@ -415,9 +415,9 @@ public class UIGameIn : MonoBehaviour
     else if ("SlightBtn".Equals(btnname))
     {
       Player.isPressedSight = true;
-      // Only guns 9 and 10 handle scoping here. While scoped, the squat and reload buttons follow
-      // the player's crouch state, and both are hidden when unscoped.
-      if (Data.ShiYongQiang <= 10 && Data.ShiYongQiang >= 9)//开镜瞄准击杀枪械推送机制
+      // Only the sniper rifles handle scoping here. While scoped, the squat and reload buttons
+      // follow the player's crouch state, and both are hidden when unscoped.
+      if (Data.ShiYongQiang <= (int)Data.GunType.SnipeRifle2 && Data.ShiYongQiang >= (int)Data.GunType.SnipeRifle1)//开镜瞄准击杀枪械推送机制
       {
         if (TutorialManager.TutorialIndex == 10)
         {
@@ -491,16 +491,17 @@ public class UIGameIn : MonoBehaviour
         SquatBtn.SetActive(false);
         StandBtn.SetActive(true);
 
-        // The cycle order is scoped guns (9-10), then 12, then guns 0-8, then back to scoped. In
-        // the campaign, each step skips any type that levelData.guns disallows: index 0 is gun 12,
-        // index 1 is the current machine gun, and index 2 is the current scoped gun.
-        if (Data.ShiYongQiang <= 10 && Data.ShiYongQiang >= 9)//手枪切换
+        // The cycle order is the sniper rifles, then the pistol, then the machine guns (AK47 to
+        // Aug), then back to the sniper. In the campaign, each step skips any type that
+        // levelData.guns disallows: index 0 is the pistol, index 1 is the current machine gun, and
+        // index 2 is the current scoped gun.
+        if (Data.ShiYongQiang <= (int)Data.GunType.SnipeRifle2 && Data.ShiYongQiang >= (int)Data.GunType.SnipeRifle1)//手枪切换
         {
           if (Data.MoShi == Data.Mode.Campaign)
           {
             if (levelData.guns[0] == 1)
             {
-              Messenger<int>.Broadcast("switchWeapon", 12);
+              Messenger<int>.Broadcast("switchWeapon", (int)Data.GunType.Pistol);
 
             }
             else if (levelData.guns[0] == 0 && levelData.guns[1] == 1)
@@ -510,11 +511,11 @@ public class UIGameIn : MonoBehaviour
           }
           else
           {
-            Messenger<int>.Broadcast("switchWeapon", 12);
+            Messenger<int>.Broadcast("switchWeapon", (int)Data.GunType.Pistol);
           }
 
         }
-        else if (Data.ShiYongQiang >= 0 && Data.ShiYongQiang <= 8)
+        else if (Data.ShiYongQiang >= (int)Data.GunType.AK47 && Data.ShiYongQiang <= (int)Data.GunType.Aug)
         {
           if (Data.MoShi == Data.Mode.Campaign)
           {
@@ -529,7 +530,7 @@ public class UIGameIn : MonoBehaviour
             }
             else if (levelData.guns[2] == 0 && levelData.guns[0] == 1)
             {
-              Messenger<int>.Broadcast("switchWeapon", 12);
+              Messenger<int>.Broadcast("switchWeapon", (int)Data.GunType.Pistol);
             }
           }
           else
@@ -543,7 +544,7 @@ public class UIGameIn : MonoBehaviour
           }
 
         }
-        else if (Data.ShiYongQiang == 12)//微冲切换
+        else if (Data.ShiYongQiang == (int)Data.GunType.Pistol)//微冲切换
         {
           if (Data.MoShi == Data.Mode.Campaign)
           {
@@ -573,11 +574,11 @@ public class UIGameIn : MonoBehaviour
             {
               Messenger<int>.Broadcast("switchWeapon", Data.DangQianJuJiQiang);
             }
-            else if (Data.ShiYongQiang == 11 && gunsBtnOFFAndON)
+            else if (Data.ShiYongQiang == (int)Data.GunType.Grenade && gunsBtnOFFAndON)
             {
               if (levelData.guns[0] == 1)
               {
-                Messenger<int>.Broadcast("switchWeapon", 12);
+                Messenger<int>.Broadcast("switchWeapon", (int)Data.GunType.Pistol);
               }
               else if (levelData.guns[1] == 1)
               {
@@ -664,9 +665,9 @@ public class UIGameIn : MonoBehaviour
     else if ("GrenadeBtn".Equals(btnname))
     {
       // The first tap equips the grenade. A tap while already holding it buys one grenade.
-      if (Data.ShiYongQiang != 11)
+      if (Data.ShiYongQiang != (int)Data.GunType.Grenade)
       {
-        Messenger<int>.Broadcast("switchWeapon", 11);
+        Messenger<int>.Broadcast("switchWeapon", (int)Data.GunType.Grenade);
         if (TutorialManager.TutorialIndex == 13)
         {
           TutorialManager.TutorialIndex += 1;
@@ -679,10 +680,10 @@ public class UIGameIn : MonoBehaviour
       }
       else
       {
-        int count = ClickBuy(1, Data.ZidanJiage[11]);
+        int count = ClickBuy(1, Data.ZidanJiage[(int)Data.GunType.Grenade]);
         if (count != 0)
         {
-          Data.BaoCunZiDanJia(11, Data.DanHeShangXian[11] + count);
+          Data.BaoCunZiDanJia((int)Data.GunType.Grenade, Data.DanHeShangXian[(int)Data.GunType.Grenade] + count);
           UpdateGameInData();
         }
       }
@@ -692,7 +693,7 @@ public class UIGameIn : MonoBehaviour
   //刷新游戏界面上的数据
   public void UpdateGameInData()
   {
-    if (Data.ShiYongQiang == 11)
+    if (Data.ShiYongQiang == (int)Data.GunType.Grenade)
     {
       // The grenade has no clip display. Its count is shown separately below.
       GunClipText.text = "" + 0;
@@ -707,7 +708,7 @@ public class UIGameIn : MonoBehaviour
     BloodVauleText.text = Player.CurLifeValue + "/100";
 
     // Total grenades = stored units × per-unit count + loaded. For example, 2 × 3 + 1 = 7.
-    GrenadeCountText.text = "" + (Data.DanHeShangXian[11] * Data.YiheZidanShu[11] + Data.QiangZiDan[11]);
+    GrenadeCountText.text = "" + (Data.DanHeShangXian[(int)Data.GunType.Grenade] * Data.YiheZidanShu[(int)Data.GunType.Grenade] + Data.QiangZiDan[(int)Data.GunType.Grenade]);
     
     if (Data.MoShi == Data.Mode.Custom)
     {
