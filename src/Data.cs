@@ -232,16 +232,14 @@ public class Data : MonoBehaviour
         {
             // For each entry, a missing key is seeded from the array default, otherwise the stored
             // value overwrites the default.
-            var index = i;
-
-            if (!PlayerPrefs.HasKey(QiangMing[index]))
+            if (!PlayerPrefs.HasKey(QiangMing[i]))
             {
-                PlayerPrefs.SetInt(QiangMing[index], DanHeShangXian[index]);
+                PlayerPrefs.SetInt(QiangMing[i], DanHeShangXian[i]);
 
             }
             else
             {
-                DanHeShangXian[index] = PlayerPrefs.GetInt(QiangMing[index]);
+                DanHeShangXian[i] = PlayerPrefs.GetInt(QiangMing[i]);
             }
         }
       
@@ -249,29 +247,27 @@ public class Data : MonoBehaviour
         // 程序启动2.枪子弹数
         for (int i = 0; i < QiangZiDan.Length; i++)
         {
-            var index = i;
-            if (!PlayerPrefs.HasKey(QiangMing[index] + "G"))
+            if (!PlayerPrefs.HasKey(QiangMing[i] + "G"))
             {
-                PlayerPrefs.SetInt(QiangMing[index] + "G", QiangZiDan[index]);
+                PlayerPrefs.SetInt(QiangMing[i] + "G", QiangZiDan[i]);
 
             }
             else
             {
-                QiangZiDan[index] = PlayerPrefs.GetInt(QiangMing[index] + "G");
+                QiangZiDan[i] = PlayerPrefs.GetInt(QiangMing[i] + "G");
             }
         }
        // 3.枪是否拥有
        for (int i = 0; i < YiYouQiang.Length; i++)
         {
-            var index = i;
-            if (!PlayerPrefs.HasKey(QiangMing[index] + "A"))
+            if (!PlayerPrefs.HasKey(QiangMing[i] + "A"))
             {
-                SetBool(QiangMing[index] + "A", YiYouQiang[index]);
+                SetBool(QiangMing[i] + "A", YiYouQiang[i]);
 
             }
             else
             {
-                YiYouQiang[index] = GetBool(QiangMing[index] + "A");
+                YiYouQiang[i] = GetBool(QiangMing[i] + "A");
             }
         }
         // 4.金币数

@@ -426,9 +426,9 @@ public class UIGameIn : MonoBehaviour
         }
         if (Player.isSight)
         {
-          // Unity overloads == false for destroyed objects, so this also re-finds a player that
-          // was destroyed and recreated.
-          if (player == false)
+          // A destroyed object tests false in Unity, so this also re-finds a player that was
+          // destroyed and recreated.
+          if (!player)
           {
             player = GameObject.Find("_Player").GetComponent<Player>();
           }
@@ -452,7 +452,7 @@ public class UIGameIn : MonoBehaviour
     {
       SquatBtn.SetActive(false);
       StandBtn.SetActive(true);
-      if (player == false)
+      if (!player)
       {
         player = GameObject.Find("_Player").GetComponent<Player>();
       }
@@ -465,7 +465,7 @@ public class UIGameIn : MonoBehaviour
     {
       SquatBtn.SetActive(true);
       StandBtn.SetActive(false);
-      if (player == false)
+      if (!player)
       {
         player = GameObject.Find("_Player").GetComponent<Player>();
       }
@@ -704,7 +704,7 @@ public class UIGameIn : MonoBehaviour
     }
     MedicalCountText.text = "" + Data.YaoXiangShu;
     CoinCountText.text = "" + Data.JinBiShu;
-    BloodSlider.sliderValue = (float)Player.CurLifeValue * 0.01f;
+    BloodSlider.sliderValue = Player.CurLifeValue * 0.01f;
     BloodVauleText.text = Player.CurLifeValue + "/100";
 
     // Total grenades = stored units × per-unit count + loaded. For example, 2 × 3 + 1 = 7.

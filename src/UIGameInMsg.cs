@@ -159,5 +159,5 @@ public class UIGameInMsg : MonoBehaviour
 	/// Slides the banner 480 units per second on an 800-pixel-wide screen, scaled to the actual
 	/// width.
 	/// </summary>
-	Vector3 moveWave = new Vector3 ((float)(480f *  Screen.width / 800f), 0f, 0f);
+	Vector3 moveWave = new Vector3 (480f * Screen.width / 800f, 0f, 0f);
 }

@@ -183,7 +183,7 @@ public class UIMenuBase : MonoBehaviour
 			ShopUI.SetActive (false);
 			UIMapSelect._instance.ShowMapUI (false);
 			
-			if ((int)Data.MoShi == (int)Data.Mode.Level) {
+			if (Data.MoShi == Data.Mode.Level) {
 				//进入关卡模式
 				LevelShow.gameObject.SetActive (true);
 				SelectLevelSelect (false);
