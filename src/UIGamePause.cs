@@ -50,17 +50,17 @@ public class UIGamePause : MonoBehaviour
 			PauseUIObj.SetActive (false);
 			Data.BaoCunZiDan ();
 			// Removes both living and dead enemies so none remain when the next round starts.
-			GameObject[] dd = GameObject.FindGameObjectsWithTag ("GangstersDeath");
+			GameObject[] deadGangsters = GameObject.FindGameObjectsWithTag ("GangstersDeath");
 			
-			for (int i = 0; i < dd.Length; i++)
+			for (int i = 0; i < deadGangsters.Length; i++)
 			{
-				Destroy(dd[i]);
+				Destroy(deadGangsters[i]);
 			}
-			GameObject [] bb = GameObject.FindGameObjectsWithTag ("Gangsters");
+			GameObject [] gangsters = GameObject.FindGameObjectsWithTag ("Gangsters");
 			
-			for (int i = 0; i < bb.Length; i++)
+			for (int i = 0; i < gangsters.Length; i++)
 			{
-				Destroy(bb[i]);
+				Destroy(gangsters[i]);
 			}
 			
 			Data.BaoCunZiDan ();
