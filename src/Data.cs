@@ -28,7 +28,6 @@ public class Data : MonoBehaviour
     public enum Mode    // 游戏模式
     {
         Level,
-        Campaign = Level,   // 关卡模式的另一名字
         Custom
     }
     public static Vector2 AnXiaDian;

@@ -52,7 +52,7 @@ public class UIGameIn : MonoBehaviour
   private int CountDown = 0;
 
   /// <summary>
-  /// True when the campaign level allows at most one gun type. It is set only in ShowPlayUI and
+  /// True when the level allows at most one gun type. It is set only in ShowPlayUI and
   /// decides whether the switch button is hidden again after a switch or shown while holding a
   /// grenade.
   /// </summary>
@@ -227,9 +227,9 @@ public class UIGameIn : MonoBehaviour
     }
     if (GameInUI.activeInHierarchy)
     {
-      if (Data.MoShi == Data.Mode.Campaign)
+      if (Data.MoShi == Data.Mode.Level)
       {
-        // During the campaign tutorial, steps 4, 5, 11 and 14 lock every HUD button including
+        // During the level mode's tutorial, steps 4, 5, 11 and 14 lock every HUD button including
         // fire. Every other step re-enables them each frame, which overrides any other code that
         // disables them.
         if (TutorialManager.TutorialIndex == 5 || TutorialManager.TutorialIndex == 11 || TutorialManager.TutorialIndex == 14 || TutorialManager.TutorialIndex == 4)
@@ -252,12 +252,12 @@ public class UIGameIn : MonoBehaviour
     }
     if (GameInUI.activeInHierarchy)
     {
-      // The minimap is hidden while an overlay is up or the campaign tutorial is unfinished (index
-      // below 16). The tutorial panel is reopened only while the player is alive.
-      if (GameBeginUI.activeSelf || SimpleTutorial.activeSelf || UIGameOver._instance.GameOverUI.activeSelf || (Data.MoShi == Data.Mode.Campaign && TutorialManager.TutorialIndex < 16))
+      // The minimap is hidden while an overlay is up or the level mode's tutorial is unfinished
+      // (index below 16). The tutorial panel is reopened only while the player is alive.
+      if (GameBeginUI.activeSelf || SimpleTutorial.activeSelf || UIGameOver._instance.GameOverUI.activeSelf || (Data.MoShi == Data.Mode.Level && TutorialManager.TutorialIndex < 16))
       {
         kGFMapSystem.gameObject.SetActive(false);
-        if (Data.MoShi == Data.Mode.Campaign && TutorialManager.TutorialIndex < 16 && Player.CurLifeValue > 0 && !UIMainMenu.instance.TutorialPanel.activeSelf)
+        if (Data.MoShi == Data.Mode.Level && TutorialManager.TutorialIndex < 16 && Player.CurLifeValue > 0 && !UIMainMenu.instance.TutorialPanel.activeSelf)
         {
           UIMainMenu.instance.TutorialPanel.SetActive(true);
         }
@@ -284,10 +284,10 @@ public class UIGameIn : MonoBehaviour
         Ranking.SetActive(true);
       }
     }
-    // The campaign ends on its level time limit. Any other mode, or a campaign that already shows
+    // The level mode ends on its level time limit. Any other mode, or a level that already shows
     // game over, compares elapsed seconds with RenWuXianShi instead. The latch timeOutArmed stops a
     // repeated broadcast.
-    if (Data.MoShi == Data.Mode.Campaign && !UIGameOver._instance.GameOverUI.activeSelf)
+    if (Data.MoShi == Data.Mode.Level && !UIGameOver._instance.GameOverUI.activeSelf)
     {
       if (TimeCount > 0)
       {
@@ -317,9 +317,9 @@ public class UIGameIn : MonoBehaviour
     }
     else if (!Player.isSight && CameraFovSlider.gameObject.active)
     {
-      // When the scope closes in the campaign, the switch button comes back only if the level
+      // When the scope closes in the level mode, the switch button comes back only if the level
       // allows more than one gun type.
-      if (Data.MoShi == Data.Mode.Campaign)
+      if (Data.MoShi == Data.Mode.Level)
       {
         int count = 0;
         levelData = UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1];
@@ -479,7 +479,7 @@ public class UIGameIn : MonoBehaviour
       // Switching is throttled to once per second and blocked after game over.
       if (Time.time - switchWeaponTime > 1f && !Player.isGameOver)
       {
-        if (Data.MoShi == Data.Mode.Campaign)
+        if (Data.MoShi == Data.Mode.Level)
         {
           levelData = UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1];
           if (gunsBtnOFFAndON)
@@ -492,12 +492,12 @@ public class UIGameIn : MonoBehaviour
         StandBtn.SetActive(true);
 
         // The cycle order is the sniper rifles, then the pistol, then the machine guns (AK47 to
-        // Aug), then back to the sniper. In the campaign, each step skips any type that
+        // Aug), then back to the sniper. In the level mode, each step skips any type that
         // levelData.guns disallows: index 0 is the pistol, index 1 is the current machine gun, and
         // index 2 is the current scoped gun.
         if (Data.ShiYongQiang <= (int)Data.GunType.SnipeRifle2 && Data.ShiYongQiang >= (int)Data.GunType.SnipeRifle1)//手枪切换
         {
-          if (Data.MoShi == Data.Mode.Campaign)
+          if (Data.MoShi == Data.Mode.Level)
           {
             if (levelData.guns[0] == 1)
             {
@@ -517,7 +517,7 @@ public class UIGameIn : MonoBehaviour
         }
         else if (Data.ShiYongQiang >= (int)Data.GunType.AK47 && Data.ShiYongQiang <= (int)Data.GunType.Aug)
         {
-          if (Data.MoShi == Data.Mode.Campaign)
+          if (Data.MoShi == Data.Mode.Level)
           {
             if (levelData.guns[2] == 1)
             {
@@ -546,7 +546,7 @@ public class UIGameIn : MonoBehaviour
         }
         else if (Data.ShiYongQiang == (int)Data.GunType.Pistol)//微冲切换
         {
-          if (Data.MoShi == Data.Mode.Campaign)
+          if (Data.MoShi == Data.Mode.Level)
           {
             if (levelData.guns[1] == 1)
             {
@@ -564,7 +564,7 @@ public class UIGameIn : MonoBehaviour
         }
         else //手雷切换
         {
-          if (Data.MoShi == Data.Mode.Campaign)
+          if (Data.MoShi == Data.Mode.Level)
           {
             if (levelData.guns[1] == 1)
             {
@@ -659,7 +659,7 @@ public class UIGameIn : MonoBehaviour
         TutorialManager.TutorialIndex += 1;
         PlayerPrefs.SetInt("TUTORIAL", TutorialManager.TutorialIndex);
       }
-      // Resumes time, which ShowPlayUI froze while the campaign briefing was shown.
+      // Resumes time, which ShowPlayUI froze while the level briefing was shown.
       Time.timeScale = 1;
     }
     else if ("GrenadeBtn".Equals(btnname))
@@ -772,7 +772,7 @@ public class UIGameIn : MonoBehaviour
   }
 
   /// <summary>
-  /// Starting play saves the sensitivity settings and sets state to GAME_PLAY. The campaign then
+  /// Starting play saves the sensitivity settings and sets state to GAME_PLAY. The level mode then
   /// shows the briefing with timeScale at 0. Because ShowGameTime counts Time.time, which does not
   /// advance while timeScale is 0, the briefing pause is not counted.
   /// </summary>
@@ -895,7 +895,7 @@ public class UIGameIn : MonoBehaviour
     StartCoroutine("ShowGameTime");
   }
   /// <summary>
-  /// Runs every frame until stopped. TimeCount is elapsed whole seconds. In a timed campaign, the
+  /// Runs every frame until stopped. TimeCount is elapsed whole seconds. In a timed level, the
   /// display counts down from Times, and a tick sound plays once per second for the last 10
   /// seconds, with nextTick tracking the next second that should tick.
   /// </summary>
@@ -907,7 +907,7 @@ public class UIGameIn : MonoBehaviour
     {
       time = (int)(Time.time - playGameTime);
       TimeCount = time;
-      if (Data.MoShi == Data.Mode.Campaign && UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times > 0)
+      if (Data.MoShi == Data.Mode.Level && UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times > 0)
       {
         CountDown = (int)UIMenuBase._instance.gameLevelDates[UIMenuBase.CurrentSelectLevel - 1].Times;
         int CountDownTime = CountDown - time;
